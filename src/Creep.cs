@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class Creep : MonoBehaviour {
+	CharacterController character;
+	GameObject player;
+	
+	Vector3 moveDirection;
+	public static float TriggerDistance;
+	public CharacterMotor motor;
+	
+	Vector3 playerPosition = Vector3.zero;
+	Vector3 distance;
+	Vector3 tempPosition;
+
+	/// <summary>
+	/// Restores full health whenever the creep is enabled again, so reused objects come back alive.
+	/// </summary>
+	void OnEnable () 
+	{ 
+		GetComponent<Health>().health = GetComponent<Health>().maxHealth;
+		GetComponent<Health>().dead = false;
+		
+	}
+	
+	void Start () {
+	
+			
+		player = GameObject.FindGameObjectWithTag ("Cart");
+		
+		character = transform.GetComponent<CharacterController>();
+		
+		motor = transform.GetComponent<CharacterMotor>();
+	
+		motor.inputMoveDirection = Vector3.zero;
+		
+		int value = 0;
+		
+	}
+	
+	void Awake(){
+		
+		TriggerDistance = 3.2f;
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+				// Keeps the last known position if the cart is gone.
+				if(player!=null)
+				{
+				playerPosition =	player.transform.position;
+				}
+		
+				tempPosition = new Vector3(playerPosition.x,playerPosition.y-0.06f,playerPosition.z);
+			
+				// The creep steers only within TriggerDistance (3.2, set in Awake for every
+				// creep).
+				if(Vector3.Distance(playerPosition, transform.position) < TriggerDistance)
+				{
+					moveDirection = playerPosition - transform.position;
+					transform.rotation = Quaternion.LookRotation(moveDirection);
+				
+					float test = moveDirection.magnitude;
+				
+					// Normalises the direction, then scales it by the squared distance capped at
+					// 1, so the creep slows near the player: distance 0.5 gives speed 0.25.
+					moveDirection = moveDirection / test;
+				
+					test = Mathf.Min(1,test);
+				
+					test = test * test;
+				
+					moveDirection = moveDirection * test;
+					
+					motor.inputMoveDirection = moveDirection;
+				}
+		}
+	
+}
