@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The play-again button's script.
+/// </summary>
+public class ClickPlayAgain : MonoBehaviour
+{
+}
