@@ -295,7 +295,7 @@ public class Scene
 		creepPhase.Phase3Threshold = new int[] { 2, 5, 8 };
 		creepPhase.Phase4Threshold = new int[] { 1, 4, 6 };
 		creepPhase.Phase5Threshold = new int[] { 1, 3, 5 };
-		creepPhase.CreepsPrefab = new GameObject[] { Creep(CreepTypes.Green, 100, 20), Creep(CreepTypes.Doctor, 150, 25), Creep(CreepTypes.Boss, 300, 40), Creep(CreepTypes.Super, 200, 30) };
+		creepPhase.CreepsPrefab = new GameObject[] { Creep(CreepTypes.Green, 100, 10), Creep(CreepTypes.Doctor, 150, 15), Creep(CreepTypes.Boss, 300, 25), Creep(CreepTypes.Super, 200, 20) };
 
 		GameObject hud = Inactive("HUD");
 		// Far below the corridor: the HUD camera sees none of it.

@@ -1104,6 +1104,12 @@ public class CharacterScript2 : MonoBehaviour
 
     private void Update()
 	{
+		// The phase rises once the distance travelled reaches the current phase's threshold.
+		if(nCurPhase < 4 && motor.fCDistance >= aPhases[nCurPhase].nDistanceThreshold)
+		{
+			ChangePhase(true);
+		}
+		
 		// IndexOf is by reference; once the player is at or past the middle of the list, older
 		// cells are removed and eight more are built ahead. With 9 cells, reaching index 4
 		// triggers it (4 >= 9/2 = 4).
