@@ -91,8 +91,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// One line of key=value pairs; view lists the screen points of the creeps in the player's
-	/// view, where a shot would hit them.
+	/// One line of key=value pairs; creeps counts the live ones, and view lists the screen points
+	/// of those in the player's view, where a shot would hit them.
 	/// </summary>
 	public static string Status(Scene scene)
 	{
@@ -105,7 +105,7 @@ public static class Program
 		{
 			foreach(GameObject creep in cell.creepsOnIndividualCell)
 			{
-				if(creep != null)
+				if(creep != null && !creep.GetComponent<Health>().dead)
 				{
 					creeps++;
 					Vector3 p = player.mainCamera.WorldToScreenPoint(creep.transform.position + Scene.CreepBodyCenter);

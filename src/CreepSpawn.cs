@@ -104,9 +104,9 @@ public class CreepSpawn : MonoBehaviour {
 	
 	GameObject SpawnCreepsforMe(int pickRandomFilledUpTo, Vector3[][] pickRandom)
 	{
-		// The int upper bound is exclusive, so the last filled lane is never picked; with a single
-		// lane Range(0,0) returns 0.
-		randonWaypointsArray = Random.Range(0,pickRandomFilledUpTo);
+		// pickRandomFilledUpTo is the last filled index and the int upper bound is exclusive, so
+		// the lane count is pickRandomFilledUpTo + 1.
+		randonWaypointsArray = Random.Range(0,pickRandomFilledUpTo + 1);
 		// Picks one of the first five waypoints of the lane.
 		randomWaypoint = Random.Range(0,5);
 		
@@ -119,11 +119,10 @@ public class CreepSpawn : MonoBehaviour {
 		
 		pos = new Vector3(pickRandom[randonWaypointsArray][randomWaypoint].x + x_randomness,pickRandom[randonWaypointsArray][randomWaypoint].y -0.0475f,pickRandom[randonWaypointsArray][randomWaypoint].z + z_randomness);
 	
-		// On a clash the recursive call spawns its own creep and its result is dropped, so this
-		// call still spawns at the clashing pos as well.
+		// On a clash the creep of the retry is the one spawned.
 		if(DoNotSpawnAtSamePosition.Contains(pos))
 		{
-				SpawnCreepsforMe(pickRandomFilledUpTo,pickRandom);
+				return SpawnCreepsforMe(pickRandomFilledUpTo,pickRandom);
 		}
 
 			gobj = gameObject.GetComponent<CreepPhase>().selectCreepAccordingToPhase(); 

@@ -82,9 +82,7 @@ public class CreepStates : MonoBehaviour {
 			CreepAnimRef = maleZombie.GetComponent<Animation>();
 			if(maleZombieRenderer!=null)
 			{
-			   // Switches on randowm (0 to 2), not randomZombieNumber, so only textures 0, 1 and 2
-			   // are ever used.
-			   switch(randowm)
+			   switch(randomZombieNumber)
 				{
 				case 0:
 					maleZombieRenderer.material.mainTexture = zombieTextures[0];
