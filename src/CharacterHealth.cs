@@ -155,11 +155,10 @@ public class CharacterHealth : MonoBehaviour
     {
         _tempKey = PlayerPrefs.GetInt("C_KEY", 0); // key decrement after every use
 
-        controller.motor.enabled = true;
         Debug.Log(_tempKey);
         if (_tempKey >0)
         {
-
+            controller.motor.enabled = true;
             GameContinued = true;
             health = maxHealth;
             dead = false;
