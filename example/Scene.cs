@@ -138,6 +138,8 @@ public class Scene
 	/// <summary>
 	/// A cell: three lanes of five waypoints spanning its length, so lanes join across cells and
 	/// slopes end at the height where the next cell starts; spawn points; drawers on the morgue.
+	/// The waypoints carry the player, who rides above and behind the bed by the offsets of
+	/// CharacterScript2.Awake, so the player starts on p00's first waypoint.
 	/// </summary>
 	static GameObject Cell(string name, Transform parent)
 	{
@@ -150,7 +152,7 @@ public class Scene
 			Transform lane = Child(lanes[l], cell.transform, Vector3.zero).transform;
 			for(int k = 0; k < 5; k++)
 			{
-				Child("Waypoint" + k, lane, new Vector3(laneX[l], 0.12f + rise * k / 5f, CellLength * k / 5f));
+				Child("Waypoint" + k, lane, new Vector3(laneX[l], 0.1204007f + rise * k / 5f, -0.7671061f + CellLength * k / 5f));
 			}
 		}
 		Transform spawnPoints = Child("SpawnPoints", cell.transform, Vector3.zero).transform;

@@ -60,7 +60,7 @@ public class CreepTests
 		Assert.True(ahead.spawnZombieOrNot);
 		Assert.NotEmpty(ahead.creepsOnIndividualCell);
 		Assert.Equal(GameScore.zombieSpawned, ahead.creepsOnIndividualCell.Count);
-		Assert.All(ahead.creepsOnIndividualCell, c => Assert.InRange(c.transform.position.z, ahead.vPos.z, ahead.vPos.z + Scene.CellLength));
+		Assert.All(ahead.creepsOnIndividualCell, c => Assert.InRange(c.transform.position.z, ahead.vPos.z - 0.77f, ahead.vPos.z + Scene.CellLength));
 	}
 
 	[Fact]
