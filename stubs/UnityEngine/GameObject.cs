@@ -117,7 +117,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner.transform; } }
 		public string tag { get { return owner.tag; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public Animation animation { get { return owner.GetComponent<Animation>(); } }
 		public Camera camera { get { return owner.GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
