@@ -23,13 +23,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		/// <summary>
-		/// Copies a GameObject (or a component's GameObject) with all its children and every
-		/// component's fields; references into the original hierarchy point at the copy's own
-		/// objects. The copy is active at the root.
+		/// Copies a GameObject with all its children and every component's fields; references into
+		/// the original hierarchy point at the copy's own objects. The copy is active at the root.
 		/// </summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> sources = new List<Component>();
 			GameObject copy = CopyTree(source, null, map, sources);
@@ -48,7 +47,7 @@ namespace UnityEngine
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return map[original];
+			return copy;
 		}
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<Component> sources)
@@ -123,8 +122,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys now, or after t seconds of game time. Destroying a destroyed object does
-		/// nothing.
+		/// Destroys a GameObject and its children now, or after t seconds of game time. Destroying
+		/// a destroyed object does nothing.
 		/// </summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
@@ -137,21 +136,12 @@ namespace UnityEngine
 				Engine.pendingDestroys.Add(new KeyValuePair<float, Object>(Time.time + t, obj));
 				return;
 			}
-			GameObject go = obj as GameObject;
-			if(go != null)
+			GameObject go = (GameObject)obj;
+			if(go.transform.parentTransform != null)
 			{
-				if(go.transform.parentTransform != null)
-				{
-					go.transform.parentTransform.children.Remove(go.transform);
-				}
-				go.DestroyTree();
+				go.transform.parentTransform.children.Remove(go.transform);
 			}
-			else
-			{
-				Component c = (Component)obj;
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-			}
+			go.DestroyTree();
 		}
 	}
 }
