@@ -25,6 +25,10 @@ public static class Program
 			switch(words[0])
 			{
 				case "play":
+					if(!Shown(scene.cutscene.cutsceneMenu, "Play"))
+					{
+						continue;
+					}
 					scene.cutscene.OnPlayClick();
 					break;
 				case "wait":
@@ -55,13 +59,18 @@ public static class Program
 					Scene.Frames(1);
 					break;
 				case "pause":
+					if(!Shown(scene.cutscene.HUD, "pause"))
+					{
+						continue;
+					}
 					scene.pause.OnClick();
 					break;
 				case "continue":
-					if(scene.gameOver.playerHealth != null)
+					if(!Shown(scene.cutscene.gameOverMenu, "continue"))
 					{
-						scene.gameOver.playerHealth.ContinueGame();
+						continue;
 					}
+					scene.gameOver.playerHealth.ContinueGame();
 					break;
 				case "quit":
 					scene.player.AppQuit();
@@ -73,6 +82,18 @@ public static class Program
 			}
 			System.Console.WriteLine(Status(scene));
 		}
+	}
+
+	/// <summary>
+	/// A button can be pressed only while the menu or HUD that holds it is shown.
+	/// </summary>
+	static bool Shown(GameObject holder, string button)
+	{
+		if(!holder.activeSelf)
+		{
+			System.Console.Error.WriteLine("the " + button + " button is not shown");
+		}
+		return holder.activeSelf;
 	}
 
 	static float Number(string word)

@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 
 /// <summary>
@@ -28,13 +26,10 @@ public class Scene
 	GameObject prefabRoot;
 
 	/// <summary>
-	/// Builds the scene on a fresh start: every static of the engine and the game back to its
-	/// first value. Awake and Start follow in the first frame.
+	/// Builds the scene; Awake and Start follow in the first frame.
 	/// </summary>
 	public static Scene Load()
 	{
-		ResetStatics(typeof(Engine).Assembly);
-		ResetStatics(typeof(CharacterScript2).Assembly);
 		Scene scene = new Scene();
 		scene.Build();
 		return scene;
@@ -45,33 +40,6 @@ public class Scene
 		for(int i = 0; i < count; i++)
 		{
 			Engine.Frame(FrameTime);
-		}
-	}
-
-	static void ResetStatics(Assembly assembly)
-	{
-		foreach(System.Type type in assembly.GetTypes())
-		{
-			if(type.ContainsGenericParameters)
-			{
-				continue;
-			}
-			foreach(FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if(!f.IsLiteral && !f.IsInitOnly)
-				{
-					f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
-				}
-			}
-			if(type.TypeInitializer != null)
-			{
-				// Reflection will not run a type initializer twice, a direct call will.
-				DynamicMethod rerun = new DynamicMethod("Rerun", null, null, type.Module, true);
-				ILGenerator il = rerun.GetILGenerator();
-				il.Emit(OpCodes.Call, type.TypeInitializer);
-				il.Emit(OpCodes.Ret);
-				rerun.Invoke(null, null);
-			}
 		}
 	}
 
@@ -352,7 +320,5 @@ public class Scene
 		dancingZombie.sc_CurrCreepState = CreepAnimStates.Dance1;
 		dancingZombie.zombie = Child("Zombie", dancingZombie.transform, Vector3.zero);
 		Clips(dancingZombie.zombie, 1f, "z@attack", "z@attack1", "z@injection_t", "z@jump", "z@dance_1", "z@doodle");
-		dancingZombie.zombieRenderer = dancingZombie.zombie.AddComponent<Renderer>();
-		dancingZombie.zombieTextures = Assets<Texture>(2);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -222,5 +223,33 @@ public class ExtrasTests
 
 		Assert.Empty(scene.player.aCells);
 		Assert.All(objects, o => Assert.True(o == null));
+	}
+
+	[Fact]
+	public void TheExamplePressesOnlyButtonsThatAreShown()
+	{
+		Run.FreshStart();
+		TextReader input = System.Console.In;
+		TextWriter output = System.Console.Out;
+		TextWriter error = System.Console.Error;
+		StringWriter status = new StringWriter();
+		StringWriter refusals = new StringWriter();
+		System.Console.SetIn(new StringReader("pause\ncontinue\nplay\nplay\nquit\n"));
+		System.Console.SetOut(status);
+		System.Console.SetError(refusals);
+		try
+		{
+			Program.Main();
+		}
+		finally
+		{
+			System.Console.SetIn(input);
+			System.Console.SetOut(output);
+			System.Console.SetError(error);
+		}
+
+		Assert.Equal(new[] { "the pause button is not shown", "the continue button is not shown", "the Play button is not shown" }, refusals.ToString().Split(System.Environment.NewLine, System.StringSplitOptions.RemoveEmptyEntries));
+		// Loading, play and quit.
+		Assert.Equal(3, status.ToString().Split(System.Environment.NewLine, System.StringSplitOptions.RemoveEmptyEntries).Length);
 	}
 }
