@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour,
-// MonoBehaviour and Transform, with Instantiate's copy and Destroy's destroyed-is-null rule.
+// Stand-in for the Unity engine's Object: Instantiate's copy, Destroy, and the rule that a
+// destroyed object equals null.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
