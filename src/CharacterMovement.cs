@@ -267,7 +267,7 @@ public class CharacterMovement : Motor
         }
         // When no later pair fits, the last waypoint becomes the current one and the next one
         // wraps to index 0.
-        if ((i1 == (currentWaypoints.Count() - 2)) && curWayPIdx != (currentWaypoints.Count() - 2))
+        if ((i1 == (currentWaypoints.Count() - 1)) && curWayPIdx != (currentWaypoints.Count() - 2))
         {
             curWayPIdx = (currentWaypoints.Count() - 1);
             curWayP = currentWaypoints[curWayPIdx];

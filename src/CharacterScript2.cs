@@ -110,8 +110,8 @@ public class CharacterScript2 : MonoBehaviour
 									1.0f,		//fSpeedTmp
 									0,			//nZLimit
 									0.8f,		//fZoomLimit
-									3,			//nCurIdx3Max
-									1,			//nCurIdx3Min
+									3,			//nZombieMax
+									1,			//nZombieMin
 									6,			//nSameWidthPlatfromRepetiton
 									5,			//nSameDirectionPlatfromRepetiton
 									4,			//nSamePlatfromRepetiton
@@ -122,8 +122,8 @@ public class CharacterScript2 : MonoBehaviour
 									1,			//nLimit2
 									1,			//nLimit3
 									1,			//nLimit4
-									1,			//nLimit5
-									2,			//nLimit6
+									1,			//nCurIdx3Min
+									2,			//nCurIdx3Max
 									4.2f		//creepTriggerThreshold
 									),
 		

@@ -11,6 +11,8 @@ public class CreepSpawn : MonoBehaviour {
 	
 	int randonWaypointsArray;
 	int randomWaypoint;
+	// One generator for the spawner: generators made in the same frame share a time seed.
+	System.Random rd = new System.Random();
 	
 	public List<Vector3> DoNotSpawnAtSamePosition=new List<Vector3>();
 	
@@ -89,7 +91,9 @@ public class CreepSpawn : MonoBehaviour {
 				}
 				else if(cell.cellTypeInfo["CellOrientation"]==1  && cell.cellTypeInfo["CellWidth"] != 4 && cell.cellTypeInfo["CellWidth"] != 5)
 				{
-					SpawnCreepsForForward(cell);
+					// The spawn points are filled once a cell, not once a creep.
+					if(i == 0)
+						SpawnCreepsForForward(cell);
 				
 					cell.creepsOnIndividualCell.Add(SpawnCreepsforMe(pickRandomFilledUpTo,pickRandom));
 				}
@@ -110,7 +114,6 @@ public class CreepSpawn : MonoBehaviour {
 		// Picks one of the first five waypoints of the lane.
 		randomWaypoint = Random.Range(0,5);
 		
-		System.Random rd = new System.Random();
 		float[] sign = new float[]{0.01f,-0.01f};
 		
 		// x offset from -0.10 to 0.10 in steps of 0.01; z offset from 0 to 0.20 in steps of 0.02.

@@ -83,12 +83,14 @@ public class CreepTests
 		spawn.SpawnCreeps(wide, 1);
 		Assert.Equal(2, wide.creepsOnIndividualCell.Count);
 
-		// Other forward cells: one creep, and one at each spawn point one time in two.
+		// Other forward cells: the creeps asked for, and once a cell one at each spawn point one
+		// time in two.
 		cCell forward = Cell(1, 1, 20);
-		spawn.SpawnCreeps(forward, 1);
-		int atSpawnPoints = forward.creepsOnIndividualCell.FindAll(c => c.transform.position.z == 120f).Count;
-		Assert.InRange(atSpawnPoints, 4, 16);
-		Assert.Equal(atSpawnPoints + 1, forward.creepsOnIndividualCell.Count);
+		spawn.SpawnCreeps(forward, 3);
+		List<GameObject> atSpawnPoints = forward.creepsOnIndividualCell.FindAll(c => c.transform.position.z == 120f);
+		Assert.InRange(atSpawnPoints.Count, 4, 16);
+		Assert.Equal(atSpawnPoints.Count + 3, forward.creepsOnIndividualCell.Count);
+		Assert.Equal(atSpawnPoints.Count, new HashSet<Vector3>(atSpawnPoints.ConvertAll(c => c.transform.position)).Count);
 
 		cCell morgueDown = Cell(2, 4, 4);
 		spawn.SpawnCreeps(morgueDown, 2);

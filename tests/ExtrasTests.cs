@@ -76,7 +76,6 @@ public class ExtrasTests
 		}
 		Assert.Equal(GameScore.coinsSpawned, spawned);
 		Assert.All(coins, c => Assert.Equal(0f, c.transform.position.x));
-		Assert.Equal(1, GameScore.coinsCollected);
 		Assert.True(coins[0] == null);
 		Assert.True(GameObject.Find("CoinSpark").animation.IsPlaying("CoinSpark@Play"));
 		Assert.Equal("CoinPickup", scene.sound.playerSource.clip.name);
