@@ -38,7 +38,7 @@ public class CharacterHealth : MonoBehaviour
     #region Built-In Function
     private void Start()
     {
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
         controller = transform.parent.GetComponent<CharacterScript2>();        		
         main = transform.parent.GetComponent<CharacterScript2>();	

@@ -718,11 +718,9 @@ public class CharacterScript2 : MonoBehaviour
 		{
 			if(cNew.obj.transform.FindChild("ReceptionSpawnPoint") != null)
 			{
-				// By this point the last list element is still the previous cell, since cNew is
-				// added later.
-				if ((cNew.cellTypeInfo["CellWidth"] == 2 && ((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"] == 3) ||
-					(cNew.cellTypeInfo["CellWidth"] == 1 && ((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"] == 3) ||
-					(((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"] == 2))
+				if ((cNew.cellTypeInfo["CellWidth"] == 2 && cCellRef.cellTypeInfo["CellWidth"] == 3) ||
+					(cNew.cellTypeInfo["CellWidth"] == 1 && cCellRef.cellTypeInfo["CellWidth"] == 3) ||
+					(cCellRef.cellTypeInfo["CellWidth"] == 2))
 				{
 					cNew.receptionNurseSpawnPoint = cNew.obj.transform.FindChild("ReceptionSpawnPoint").position;
 				}
@@ -731,9 +729,9 @@ public class CharacterScript2 : MonoBehaviour
 		
 		// Entering a width-4 run adds a wall door 1.27 units back along Z; the kind depends on
 		// whether the previous cell was width 3.
-		if(cNew.cellTypeInfo["CellWidth"] == 4 && (((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"]) != 4)
+		if(cNew.cellTypeInfo["CellWidth"] == 4 && cCellRef.cellTypeInfo["CellWidth"] != 4)
 		{
-			tempGameObject = ((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
+			tempGameObject = cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
 			Vector3 receptionPosition = vTmpPos;
 			receptionPosition.z -= 1.27f;
 			cNew.spawnZombieOrNot = false;
@@ -743,12 +741,12 @@ public class CharacterScript2 : MonoBehaviour
 
 			
 		}
-		else if(cNew.cellTypeInfo["CellWidth"] == 5 && (((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"]) != 5)
+		else if(cNew.cellTypeInfo["CellWidth"] == 5 && cCellRef.cellTypeInfo["CellWidth"] != 5)
 		{
 			Vector3 receptionPosition = vTmpPos;
 			receptionPosition.z -= 1.27f;
 			cNew.spawnZombieOrNot = false;
-			tempGameObject = ((cCell)aCells[aCells.Count - 1]).cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
+			tempGameObject = cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
 			cNew.AddedWallDoor = (GameObject)Instantiate(tempGameObject, receptionPosition, Quaternion.identity);
 		}
 		
@@ -798,8 +796,8 @@ public class CharacterScript2 : MonoBehaviour
 		{
 			// Random.Range with ints excludes the upper bound, so this gives 0 or 1 and then 3, 4
 			// or 5.
-			cNew.morgueDrawers[0] = (float)(Random.Range(0,2));
-			cNew.morgueDrawers[1] = (float)(Random.Range(3,6));
+			cNew.morgueDrawers[0] = Random.Range(0,2);
+			cNew.morgueDrawers[1] = Random.Range(3,6);
 			GetComponent<CoinSpawn>().CreateCoins(cNew);
 		}
 		
@@ -811,7 +809,7 @@ public class CharacterScript2 : MonoBehaviour
 
 	void Awake()
     {
-        transform.position = new Vector3(0f, 0.1204007f, -0.7671061f+0);
+        transform.position = new Vector3(0f, 0.1204007f, -0.7671061f);
     }
 
 	
@@ -847,7 +845,7 @@ public class CharacterScript2 : MonoBehaviour
 	
 	void Start()
 	{
-		transform.position = new Vector3(0f, 0.1204007f, -0.7671061f+0);
+		transform.position = new Vector3(0f, 0.1204007f, -0.7671061f);
 		#region ------------Activating chunks--------------
 		
 		motor = GetComponent<CharacterMovement>();
@@ -1113,7 +1111,7 @@ public class CharacterScript2 : MonoBehaviour
 		// IndexOf is by reference; once the player is at or past the middle of the list, older
 		// cells are removed and eight more are built ahead. With 9 cells, reaching index 4
 		// triggers it (4 >= 9/2 = 4).
-		int x = aCells.IndexOf((object)motor.curPlatform);
+		int x = aCells.IndexOf(motor.curPlatform);
 		
 		if(x >= aCells.Count/2)
 		{
@@ -1184,16 +1182,16 @@ public class CharacterScript2 : MonoBehaviour
 			{
 				for(int j = 0; j < deleteCell.creepsOnIndividualCell.Count; j++)
 				{
-					Destroy(((cCell)aCells[i]).creepsOnIndividualCell[j]);
+					Destroy(deleteCell.creepsOnIndividualCell[j]);
 				}
 			}
 			for(int j = 0; j < deleteCell.ObstaclesOnIndividualCell.Count; j++)
 			{
-				Destroy(((cCell)aCells[i]).ObstaclesOnIndividualCell[j]);
+				Destroy(deleteCell.ObstaclesOnIndividualCell[j]);
 			}
 			for(int j = 0; j < deleteCell.coinsOnIndividualCell.Count; j++)
 			{
-				Destroy(((cCell)aCells[i]).coinsOnIndividualCell[j]);
+				Destroy(deleteCell.coinsOnIndividualCell[j]);
 			}
 			if(deleteCell.Door != null)
 			{

@@ -12,7 +12,7 @@ public class CreepAttack : MonoBehaviour {
 	
 	private CharacterHealth playerHealthReference;
 	
-	public CreepAttack.enZombieType zombieType;
+	public enZombieType zombieType;
 	public GameObject creepAttackEffect_Prefab;
 	public float targetDistanceMin = 2.0f;
 	public float creepBuildTime = 1.0f;
@@ -66,12 +66,12 @@ public class CreepAttack : MonoBehaviour {
 		
 		if(transform.tag == "CreepAttackFoot")
 		{
-			zombieType = CreepAttack.enZombieType.Creep;
+			zombieType = enZombieType.Creep;
 		}
 		
 		if(transform.tag == "SuperCreepAttackFoot")
 		{
-			zombieType = CreepAttack.enZombieType.SuperCreep;
+			zombieType = enZombieType.SuperCreep;
 		}
 		
 	}
