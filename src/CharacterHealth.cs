@@ -30,7 +30,6 @@ public class CharacterHealth : MonoBehaviour
     public float __orignalSpeed;
     #endregion
     #region Private Fiels
-    private CharacterScript2 main;
     private bool GameContinued;
     private int _tempKey;
     private int randomChoiceForSound;
@@ -41,7 +40,6 @@ public class CharacterHealth : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
         controller = transform.parent.GetComponent<CharacterScript2>();        		
-        main = transform.parent.GetComponent<CharacterScript2>();	
 		nHitLimit = nHitMax;	
     }
     #endregion 
@@ -51,7 +49,7 @@ public class CharacterHealth : MonoBehaviour
     {
         // Captured before the invincible and negative-amount checks, so every call refreshes the
         // speed that ContinueGame later restores.
-        __orignalSpeed=main.motor.SpeedFwd;
+        __orignalSpeed=controller.motor.SpeedFwd;
 
     if (invincible)
     {
@@ -108,8 +106,8 @@ public class CharacterHealth : MonoBehaviour
             GameContinued = false;
             gameOverRef.EnableGameOver(); //showing gameOver Screen 
 
-            main.DeleteExistingCreeps();
-            main.DeleteExistingObstacles();
+            controller.DeleteExistingCreeps();
+            controller.DeleteExistingObstacles();
             // The motor stops driving movement here, and ContinueGame switches it back on.
             controller.motor.enabled = false;
             if (controller != null)
@@ -138,8 +136,8 @@ public class CharacterHealth : MonoBehaviour
     /// </summary>
     private IEnumerator DeathDelay()
     {
-        __orignalSpeed = main.motor.SpeedFwd;
-        main.motor.SpeedFwd = 0f;
+        __orignalSpeed = controller.motor.SpeedFwd;
+        controller.motor.SpeedFwd = 0f;
         SoundManager.playerCurrState = PlayerSoundState.Dead;
                 
         yield return new WaitForSeconds(4f);
@@ -170,7 +168,7 @@ public class CharacterHealth : MonoBehaviour
             }
 
             // Restores the speed captured by the last OnDamage or DeathDelay call.
-            main.motor.SpeedFwd = __orignalSpeed;
+            controller.motor.SpeedFwd = __orignalSpeed;
             
             gameOverRef.DisableGameOver();
             PlayerPrefs.SetInt("C_KEY", --_tempKey);

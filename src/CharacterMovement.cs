@@ -146,7 +146,6 @@ public class CharacterMovement : Motor
             }
         }
 
-        float __pRotX = 0f;
 			// Fires on tick 20 (about 16 seconds) and on every tenth tick after that. Adding one
 			// to nHitTimer stops it firing again in the same tick. fTimerCount grows by 0.2 until
 			// it reaches about 2. For example, fTimerCount 0.4 and fFwdSpeed 10 give a base of 14,
@@ -168,8 +167,7 @@ public class CharacterMovement : Motor
            curPlatform.type == eCelltype.eRightUpDD || curPlatform.type == eCelltype.eRightUpDR || curPlatform.type == eCelltype.eLeft2Up || curPlatform.type == eCelltype.eRight2Up ||
            curPlatform.type == eCelltype.eUp3)
         {
-            __pRotX = 2f;
-            pRotX = Quaternion.AngleAxis(__pRotX, Vector3.left);
+            pRotX = Quaternion.AngleAxis(2f, Vector3.left);
 
             // A pending speedAfterSppedMoves flag snaps speed to the current base once and then
             // clears itself. Every branch below handles it the same way.
@@ -189,8 +187,7 @@ public class CharacterMovement : Motor
                curPlatform.type == eCelltype.eLeft2Down || curPlatform.type == eCelltype.eRight2Down || curPlatform.type == eCelltype.eDown3)
         {
             // Downhill cells: forward speed eases up toward SpeedFwdLimitUp.
-            __pRotX = -2f;
-            pRotX = Quaternion.AngleAxis(__pRotX, Vector3.left);
+            pRotX = Quaternion.AngleAxis(-2f, Vector3.left);
 
             if (StaticVariables.speedAfterSppedMoves)
             {
@@ -205,8 +202,7 @@ public class CharacterMovement : Motor
         }
         else if (curPlatform.type >= eCelltype.eSpeedBoost)
         {
-            __pRotX = 0f;
-            pRotX = Quaternion.AngleAxis(__pRotX, Vector3.left);
+            pRotX = Quaternion.AngleAxis(0f, Vector3.left);
             if (StaticVariables.speedAfterSppedMoves)
             {
                 SpeedFwd = SpeedFwdTmp;
@@ -221,8 +217,7 @@ public class CharacterMovement : Motor
         }
         else
         {
-            __pRotX = 0f;
-            pRotX = Quaternion.AngleAxis(__pRotX, Vector3.left);
+            pRotX = Quaternion.AngleAxis(0f, Vector3.left);
             if (StaticVariables.speedAfterSppedMoves)
             {
                 SpeedFwd = SpeedFwdTmp;

@@ -525,7 +525,6 @@ public class CharacterScript2 : MonoBehaviour
     {
 
         //--- save off this new cell as a reference to the previous
-        int nTmpType = (int)type;
         Quaternion tmpRot = Quaternion.AngleAxis(fCurAngle, new Vector3(0, 1, 0));
 
 
@@ -587,12 +586,12 @@ public class CharacterScript2 : MonoBehaviour
 		}
 	
 		//--- instantiate the object
-		GameObject tmpObj = (GameObject)Instantiate( prefabs[nTmpType] , vTmpPos , tmpRot);
+		GameObject tmpObj = (GameObject)Instantiate( prefabs[(int)type] , vTmpPos , tmpRot);
 		tmpObj.transform.parent = newPs;	
 		
 		//--- create a new cell object	
 		cCell cNew = new cCell();
-        cNew.type = (eCelltype)nTmpType;
+        cNew.type = type;
         cNew.dir = tmpDir;
         cNew.vPos = vTmpPos;
         cNew.obj = tmpObj;
@@ -884,9 +883,7 @@ public class CharacterScript2 : MonoBehaviour
 		
 		
 		
-		int a = 35;
-		
-		Application.targetFrameRate = a;
+		Application.targetFrameRate = 35;
 		
 		HUD.FindChild("Camera").camera.aspect = 0.675f;
 		

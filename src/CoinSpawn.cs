@@ -55,11 +55,8 @@ public class CoinSpawn : MonoBehaviour {
 			randomWayPointsArray = 0;
 		}
 		
-		// Coins start slightly below the lane's first waypoint; twoPosition is not read
-		// afterwards.
+		// Coins start slightly below the lane's first waypoint.
 		Vector3 onePosition = new Vector3(pickRandom[randomWayPointsArray][0].x,pickRandom[randomWayPointsArray][0].y-0.10f,pickRandom[randomWayPointsArray][0].z);
-		
-		Vector3 twoPosition = new Vector3(onePosition.x,onePosition.y,onePosition.z);
 		
 		for(int looper=0;looper<cell.numberOfCoinsPerObstacle;looper++){
 			

@@ -9,8 +9,6 @@ public class Creep : MonoBehaviour {
 	public CharacterMotor motor;
 	
 	Vector3 playerPosition = Vector3.zero;
-	Vector3 distance;
-	Vector3 tempPosition;
 
 	/// <summary>
 	/// Restores full health whenever the creep is enabled again, so reused objects come back alive.
@@ -33,8 +31,6 @@ public class Creep : MonoBehaviour {
 	
 		motor.inputMoveDirection = Vector3.zero;
 		
-		int value = 0;
-		
 	}
 	
 	void Awake(){
@@ -52,8 +48,6 @@ public class Creep : MonoBehaviour {
 				playerPosition =	player.transform.position;
 				}
 		
-				tempPosition = new Vector3(playerPosition.x,playerPosition.y-0.06f,playerPosition.z);
-			
 				// The creep steers only within TriggerDistance (3.2, set in Awake for every
 				// creep).
 				if(Vector3.Distance(playerPosition, transform.position) < TriggerDistance)

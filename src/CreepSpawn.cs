@@ -6,7 +6,7 @@ public class CreepSpawn : MonoBehaviour {
 	public int maxCreepsPerCell;
 	
 	Vector3 pos;
-	GameObject gobj, creep;
+	GameObject creep;
 	public Vector3[][] pickRandom=new Vector3[3][];
 	
 	int randonWaypointsArray;
@@ -128,8 +128,7 @@ public class CreepSpawn : MonoBehaviour {
 				return SpawnCreepsforMe(pickRandomFilledUpTo,pickRandom);
 		}
 
-			gobj = gameObject.GetComponent<CreepPhase>().selectCreepAccordingToPhase(); 
-			creep = (GameObject)Instantiate(gobj, pos, Quaternion.Euler(0,-180,0));
+			creep = (GameObject)Instantiate(gameObject.GetComponent<CreepPhase>().selectCreepAccordingToPhase(), pos, Quaternion.Euler(0,-180,0));
 		
 		GameScore.zombieSpawned++;
 		
@@ -151,8 +150,7 @@ public class CreepSpawn : MonoBehaviour {
 			int x = Random.Range(0, 2); //will create a something between 0,1
 			if(x>0)
 			{
-				gobj = gameObject.GetComponent<CreepPhase>().selectCreepAccordingToPhase(); 
-				creep = (GameObject)Instantiate(gobj, pos, Quaternion.Euler(0,-180,0));
+				creep = (GameObject)Instantiate(gameObject.GetComponent<CreepPhase>().selectCreepAccordingToPhase(), pos, Quaternion.Euler(0,-180,0));
 				
 				GameScore.zombieSpawned++;
 				
