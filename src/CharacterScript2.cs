@@ -919,40 +919,40 @@ public class CharacterScript2 : MonoBehaviour
 			nLastIdx2 = nCurIdx2 = 1;
 			nLastIdx3 = nCurIdx3 = 1;
 
-			Transform dada = p00.transform.FindChild("Waypoints");
-			Transform dadaR = p00.transform.FindChild("WaypointsR");
-			Transform dadaL = p00.transform.FindChild("WaypointsL");
+			Transform WPs = p00.transform.FindChild("Waypoints");
+			Transform WPsR = p00.transform.FindChild("WaypointsR");
+			Transform WPsL = p00.transform.FindChild("WaypointsL");
 			
-			if(dada != null)
+			if(WPs != null)
 			{
 				cNew.fixedWaypoints = new Vector3[5];
 				
 				for(int i=0; i<5; i++)
 				{
-					cNew.fixedWaypoints[i] = dada.GetChild(i).position;
+					cNew.fixedWaypoints[i] = WPs.GetChild(i).position;
 				}
 				
 				
 			}
 			
 			
-			if(dadaL != null)
+			if(WPsL != null)
 			{
 				cNew.fixedWaypointsL = new Vector3[5];
 				
 				for(int i=0; i<5; i++)
 				{
-					cNew.fixedWaypointsL[i] = dadaL.GetChild(i).position;
+					cNew.fixedWaypointsL[i] = WPsL.GetChild(i).position;
 				}
 			}
 			
-			if(dadaR != null)
+			if(WPsR != null)
 			{
 				cNew.fixedWaypointsR = new Vector3[5];
 				
 				for(int i=0; i<5; i++)
 				{
-					cNew.fixedWaypointsR[i] = dadaR.GetChild(i).position;
+					cNew.fixedWaypointsR[i] = WPsR.GetChild(i).position;
 				}
 				
 			}
@@ -1108,11 +1108,11 @@ public class CharacterScript2 : MonoBehaviour
 		// IndexOf is by reference; once the player is at or past the middle of the list, older
 		// cells are removed and eight more are built ahead. With 9 cells, reaching index 4
 		// triggers it (4 >= 9/2 = 4).
-		int x = aCells.IndexOf(motor.curPlatform);
+		int nCurIdx = aCells.IndexOf(motor.curPlatform);
 		
-		if(x >= aCells.Count/2)
+		if(nCurIdx >= aCells.Count/2)
 		{
-			StartCoroutine(DeleteCells(x));
+			StartCoroutine(DeleteCells(nCurIdx));
 			// Must run after DeleteCells has removed the old cells, since CreateCell reads the
 			// last element of aCells as the cell to attach to.
 			CreateCells(8);

@@ -55,17 +55,17 @@ public class Creep : MonoBehaviour {
 					moveDirection = playerPosition - transform.position;
 					transform.rotation = Quaternion.LookRotation(moveDirection);
 				
-					float test = moveDirection.magnitude;
+					float distance = moveDirection.magnitude;
 				
 					// Normalises the direction, then scales it by the squared distance capped at
 					// 1, so the creep slows near the player: distance 0.5 gives speed 0.25.
-					moveDirection = moveDirection / test;
+					moveDirection = moveDirection / distance;
 				
-					test = Mathf.Min(1,test);
+					distance = Mathf.Min(1,distance);
 				
-					test = test * test;
+					distance = distance * distance;
 				
-					moveDirection = moveDirection * test;
+					moveDirection = moveDirection * distance;
 					
 					motor.inputMoveDirection = moveDirection;
 				}

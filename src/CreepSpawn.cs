@@ -9,7 +9,7 @@ public class CreepSpawn : MonoBehaviour {
 	GameObject creep;
 	public Vector3[][] pickRandom=new Vector3[3][];
 	
-	int randonWaypointsArray;
+	int randomWaypointsArray;
 	int randomWaypoint;
 	// One generator for the spawner: generators made in the same frame share a time seed.
 	System.Random rd = new System.Random();
@@ -110,7 +110,7 @@ public class CreepSpawn : MonoBehaviour {
 	{
 		// pickRandomFilledUpTo is the last filled index and the int upper bound is exclusive, so
 		// the lane count is pickRandomFilledUpTo + 1.
-		randonWaypointsArray = Random.Range(0,pickRandomFilledUpTo + 1);
+		randomWaypointsArray = Random.Range(0,pickRandomFilledUpTo + 1);
 		// Picks one of the first five waypoints of the lane.
 		randomWaypoint = Random.Range(0,5);
 		
@@ -120,7 +120,7 @@ public class CreepSpawn : MonoBehaviour {
 		float x_randomness = Random.Range(0, 11)*sign[rd.Next(0,2)];
 		float z_randomness = Random.Range(0,11)*0.01f*2;
 		
-		pos = new Vector3(pickRandom[randonWaypointsArray][randomWaypoint].x + x_randomness,pickRandom[randonWaypointsArray][randomWaypoint].y -0.0475f,pickRandom[randonWaypointsArray][randomWaypoint].z + z_randomness);
+		pos = new Vector3(pickRandom[randomWaypointsArray][randomWaypoint].x + x_randomness,pickRandom[randomWaypointsArray][randomWaypoint].y -0.0475f,pickRandom[randomWaypointsArray][randomWaypoint].z + z_randomness);
 	
 		// On a clash the creep of the retry is the one spawned.
 		if(DoNotSpawnAtSamePosition.Contains(pos))

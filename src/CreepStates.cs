@@ -54,14 +54,14 @@ public class CreepStates : MonoBehaviour {
 		transform.GetComponent<CharacterMotor>().movement.maxSidewaysSpeed = creepSpeed;
 		
 		// Range(0,3) gives 0, 1 or 2; with 2 the start animation state is left as set.
-		int randowm = Random.Range(0,3);
+		int randomAnimState = Random.Range(0,3);
 		
 		
-		if(randowm == 0)
+		if(randomAnimState == 0)
 		{
 			currCreepAnimState = CreepAnimStates.Walk;
 		}
-		else if(randowm == 1)
+		else if(randomAnimState == 1)
 		{
 			currCreepAnimState = CreepAnimStates.Run;
 		}
@@ -70,9 +70,9 @@ public class CreepStates : MonoBehaviour {
 		// the inspector.
 		if(currCreep == CreepTypes.Green)
 		{
-			int randint = Random.Range(0,2);
+			int randomGender = Random.Range(0,2);
 			
-			if(randint == 1)
+			if(randomGender == 1)
 			{
 				maleZombie.SetActive(true);
 				femaleZombie.SetActive(false);
