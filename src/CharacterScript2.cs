@@ -102,14 +102,14 @@ public class CharacterScript2 : MonoBehaviour
 	public cPhase[] aPhases = new cPhase[]
 	{
 		//1
-		new cPhase(			0,			//nByScore
-									10,			//nByTime
+		new cPhase(			0,			//nIndex
+									10,			//nDistanceThreshold
 									0.8f,		//fFwdSpeed
-									0.1f,		//fUpDownSpeed
-									0.05f,		//fLeftRightSpeed
-									1.0f,		//fSpeedTmp
-									0,			//nZLimit
-									0.8f,		//fZoomLimit
+									0.1f,		//fFwdUpFactor
+									0.05f,		//fFwdDownFactor
+									1.0f,		//fFwdTmpFactor
+									0,			//nObstacles
+									0.8f,		//fHealthLimit
 									3,			//nZombieMax
 									1,			//nZombieMin
 									6,			//nSameWidthPlatfromRepetiton
@@ -118,10 +118,10 @@ public class CharacterScript2 : MonoBehaviour
 									1,			//nSamePlatfromRepetitonUp
 									5,			//nSamePlatfromRepetitonFwd
 									1,			//nSamePlatfromRepetitonDown
-									1,			//nLimit1
-									1,			//nLimit2
-									1,			//nLimit3
-									1,			//nLimit4
+									1,			//nCurIdx1Min
+									1,			//nCurIdx1Max
+									1,			//nCurIdx2Min
+									1,			//nCurIdx2Max
 									1,			//nCurIdx3Min
 									2,			//nCurIdx3Max
 									4.2f		//creepTriggerThreshold
@@ -525,7 +525,7 @@ public class CharacterScript2 : MonoBehaviour
     {
 
         //--- save off this new cell as a reference to the previous
-        Quaternion tmpRot = Quaternion.AngleAxis(fCurAngle, new Vector3(0, 1, 0));
+        Quaternion tmpRot = Quaternion.AngleAxis(fCurAngle, Vector3.up);
 
 
         // The cast takes the raw angle value as the enum value, so it only matches if
