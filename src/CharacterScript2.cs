@@ -80,7 +80,6 @@ public class CharacterScript2 : MonoBehaviour
 	
 	public GameObject Pre_DoorBwWalls;
 	public GameObject ThreeDoors;
-	private GameObject tempGameObject;
 	
 
 	public bool placeRandomDoor = true;
@@ -730,11 +729,10 @@ public class CharacterScript2 : MonoBehaviour
 		// whether the previous cell was width 3.
 		if(cNew.cellTypeInfo["CellWidth"] == 4 && cCellRef.cellTypeInfo["CellWidth"] != 4)
 		{
-			tempGameObject = cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
 			Vector3 receptionPosition = vTmpPos;
 			receptionPosition.z -= 1.27f;
 			cNew.spawnZombieOrNot = false;
-			cNew.AddedWallDoor = (GameObject)Instantiate(tempGameObject, receptionPosition, Quaternion.identity);
+			cNew.AddedWallDoor = (GameObject)Instantiate(cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors, receptionPosition, Quaternion.identity);
 
 			cNew.obj.transform.FindChild("WallDrawers").GetChild(7).gameObject.SetActive(false);
 
@@ -745,8 +743,7 @@ public class CharacterScript2 : MonoBehaviour
 			Vector3 receptionPosition = vTmpPos;
 			receptionPosition.z -= 1.27f;
 			cNew.spawnZombieOrNot = false;
-			tempGameObject = cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors;
-			cNew.AddedWallDoor = (GameObject)Instantiate(tempGameObject, receptionPosition, Quaternion.identity);
+			cNew.AddedWallDoor = (GameObject)Instantiate(cCellRef.cellTypeInfo["CellWidth"] == 3 ? Pre_DoorBwWalls : ThreeDoors, receptionPosition, Quaternion.identity);
 		}
 		
 		
